@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Does the engine's part for level 1: creates the objects that its scene would hold, then plays it.
+/// Does the engine's part for level 1: builds its scene, then plays it.
 /// </summary>
 public class level1 {
 	public static gameplay_objective load(){
@@ -42,19 +42,20 @@ public class level1 {
 	static void Main(){
 		gameplay_objective core = load();
 		GameObject ball = core.cannonball, wall = GameObject.Find("wall");
+		Collider collider = ball.GetComponent<Collider>();
 		Input.mousePosition = new Vector3(712, 384, 0);
 		foreach(bool held in new[]{ true, false, true, false }){
 			Input.held = held;
 			Engine.Frame();
 		}
-		Console.WriteLine("click, hold, mouse right: started " + core.started + ", velocity " + ball.rigidbody.velocity + ", spin " + ball.rigidbody.angularVelocity);
-		GameObject.Find("pusher").SendMessage("OnTriggerEnter", ball.GetComponent<Collider>());
-		core.diamond.SendMessage("OnTriggerEnter", ball.GetComponent<Collider>());
+		Console.WriteLine("click, hold, mouse right: velocity " + ball.rigidbody.velocity + ", spin " + ball.rigidbody.angularVelocity);
+		GameObject.Find("pusher").SendMessage("OnTriggerEnter", collider);
+		core.diamond.SendMessage("OnTriggerEnter", collider);
 		wall.SendMessage("OnCollisionEnter", new Collision(ball));
 		ball.SendMessage("OnCollisionEnter", new Collision(wall));
-		Console.WriteLine("pusher, diamond, wall: velocity " + ball.rigidbody.velocity + ", diamond left " + (core.diamond != null) + ", wall left " + (wall != null));
+		Console.WriteLine("pusher, diamond, wall: velocity " + ball.rigidbody.velocity + ", diamond gone " + (core.diamond == null) + ", wall broken " + (wall == null));
 		for(int i = 0; i < 250; i++) Engine.Frame();
-		Console.WriteLine("5 s later: " + string.Join(" | ", GUI.shown) + "; saved level " + PlayerPrefs.GetInt("currentLevel"));
+		Console.WriteLine("5 s on: " + string.Join(" | ", GUI.shown) + "; saved level " + PlayerPrefs.GetInt("currentLevel"));
 		GUI.click = "Continue";
 		Engine.Frame();
 		Console.WriteLine("Continue loads " + Application.loadedLevelName);

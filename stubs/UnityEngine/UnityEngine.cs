@@ -16,17 +16,15 @@ public struct Vector3 {
 	public static Vector3 left => new Vector3(-1, 0, 0);
 	public float magnitude => MathF.Sqrt(x*x + y*y + z*z);
 	public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x+b.x, a.y+b.y, a.z+b.z);
-	public static Vector3 operator -(Vector3 a, Vector3 b) => a + -b;
 	public static Vector3 operator -(Vector3 a) => a*-1;
 	public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x*d, a.y*d, a.z*d);
 	public static Vector3 operator *(float d, Vector3 a) => a*d;
 	public static Vector3 operator /(Vector3 a, float d) => a*(1/d);
-	internal static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y*b.z - a.z*b.y, a.z*b.x - a.x*b.z, a.x*b.y - a.y*b.x);
 	public override string ToString() => $"({x:G4}, {y:G4}, {z:G4})";
 	public static Vector3 Slerp(Vector3 a, Vector3 b, float t){
 		t = Mathf.Lerp(0, 1, t);
 		float ma = a.magnitude, mb = b.magnitude, angle = MathF.Acos(Math.Clamp((a.x*b.x + a.y*b.y + a.z*b.z)/ma/mb, -1, 1)), sin = MathF.Sin(angle);
-		if(!(sin > 1e-5)) return a + (b - a)*t;
+		if(!(sin > 1e-5)) return a*(1 - t) + b*t;
 		return (a/ma*MathF.Sin((1 - t)*angle) + b/mb*MathF.Sin(t*angle))*((ma + (mb - ma)*t)/sin);
 	}
 }
@@ -43,8 +41,8 @@ public struct Quaternion {
 	public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(a.w*b.x + a.x*b.w + a.y*b.z - a.z*b.y,
 		a.w*b.y - a.x*b.z + a.y*b.w + a.z*b.x, a.w*b.z + a.x*b.y - a.y*b.x + a.z*b.w, a.w*b.w - a.x*b.x - a.y*b.y - a.z*b.z);
 	public static Vector3 operator *(Quaternion q, Vector3 v){
-		Vector3 u = new Vector3(q.x, q.y, q.z), t = 2*Vector3.Cross(u, v);
-		return v + q.w*t + Vector3.Cross(u, t);
+		Quaternion r = q*new Quaternion(v.x, v.y, v.z, 0)*new Quaternion(-q.x, -q.y, -q.z, q.w);
+		return new Vector3(r.x, r.y, r.z);
 	}
 }
 
@@ -56,7 +54,7 @@ public class Object {
 	public static bool operator ==(Object a, Object b) => a is null || a.gone ? b is null || b.gone : ReferenceEquals(a, b);
 	public static bool operator !=(Object a, Object b) => !(a == b);
 	public static Object Instantiate(Object original, Vector3 position, Quaternion rotation){
-		if(original == null) throw new ArgumentException("The object to instantiate is null.");
+		if(original == null) throw new ArgumentException("original is null");
 		GameObject clone = new GameObject(original.name + "(Clone)");
 		clone.transform.position = position;
 		clone.transform.rotation = rotation;
@@ -158,11 +156,11 @@ public static class Mathf {
 }
 
 public static class Resources {
-	public static Object Load(string path) => File.Exists(Path.Combine(AppContext.BaseDirectory, "Resources", path + ".prefab")) ? new Object { name = path } : null;
+	public static Object Load(string path) => File.Exists(AppContext.BaseDirectory + "Resources/" + path + ".prefab") ? new Object { name = path } : null;
 }
 
 public static class PlayerPrefs {
-	static string file = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt");
+	static string file = AppContext.BaseDirectory + "PlayerPrefs.txt";
 	static Dictionary<string, int> values = File.Exists(file) ? File.ReadLines(file).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1])) : new();
 	public static int GetInt(string key) => values.GetValueOrDefault(key);
 	public static void SetInt(string key, int value){ values[key] = value; }
