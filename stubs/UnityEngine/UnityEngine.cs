@@ -33,8 +33,8 @@ public struct Quaternion {
 	public float x, y, z, w;
 	public Quaternion(float x, float y, float z, float w){ this.x = x; this.y = y; this.z = z; this.w = w; }
 	static Quaternion Axis(float degrees, float ax, float ay, float az){
-		float h = degrees*MathF.PI/360;
-		return new Quaternion(ax*MathF.Sin(h), ay*MathF.Sin(h), az*MathF.Sin(h), MathF.Cos(h));
+		float h = degrees*MathF.PI/360, s = MathF.Sin(h);
+		return new Quaternion(ax*s, ay*s, az*s, MathF.Cos(h));
 	}
 	public static Quaternion Euler(float x, float y, float z) => Axis(y, 0, 1, 0)*Axis(x, 1, 0, 0)*Axis(z, 0, 0, 1);
 	public static Quaternion LookRotation(Vector3 forward) => Euler(-MathF.Asin(forward.y/forward.magnitude)*180/MathF.PI, MathF.Atan2(forward.x, forward.z)*180/MathF.PI, 0);
