@@ -64,7 +64,7 @@ void Update () {
 		timer = Time.time-pretime;
 		
 		// A destroyed diamond compares equal to null here, so only a collected goal wins.
-		if(diamond != null){
+		if(diamond != null || loose){
 			loose = true;
 		}else{
 			
@@ -85,9 +85,9 @@ void OnGUI(){
 	GUI.skin = gskin;
 		// Shows whole seconds left: objectiveTime 5 and timer 2.6 show 2.
 		GUI.Box(new Rect(0, Screen.height/12, Screen.width/6, Screen.height/12), ""+(Mathf.RoundToInt(objectiveTime)-Mathf.RoundToInt(timer)));
-	// Gives up at once and shows the miss screen.
+	// Gives up before a win and shows the miss screen.
 	if(GUI.Button(new Rect(Screen.width-Screen.width/16, Screen.height/12, Screen.width/16, Screen.height/16), "<>")){
-		loose = true;
+		loose = !win;
 
 	}
 		

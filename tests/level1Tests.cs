@@ -105,13 +105,16 @@ public class level1Tests {
 
 	[Fact]
 	public void BoxShowsSecondsLeftAndGiveUpMisses(){
+		Object.Destroy(core.diamond);
+		crash();
 		frames(1);
 		Assert.Equal("5", GUI.shown[0]);
 		core.timer = 2.6f;
 		GUI.click = "<>";
 		frames(1);
 		Assert.Equal("2", GUI.shown[0]);
-		Assert.Contains("Missed!", GUI.shown);
+		frames(250);
+		Assert.Equal("Missed!", GUI.shown[^3]);
 	}
 
 	[Theory]
