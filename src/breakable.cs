@@ -11,7 +11,7 @@ public class breakable : MonoBehaviour {
 		if(col.gameObject.rigidbody!=null){
 			// Breaks only when impact speed beats durability by more than 10: durability 5 needs
 			// speed above 15.
-			if((col.gameObject.rigidbody.velocity.magnitude)-durability>10){
+			if(col.gameObject.rigidbody.velocity.magnitude-durability>10){
 				breakObject();
 			}			
 		}
